@@ -451,7 +451,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public float speed = 1;
-		string state = "New State";
+		internal string state = "New State";
 
 		public void Play(string stateName)
 		{
