@@ -18,6 +18,7 @@ public static class Stage
 	/// </summary>
 	public static MonoBehaviour script;
 	static Dictionary<GameObject, bool> shown = new Dictionary<GameObject, bool>();
+	static Dictionary<GameObject, string> fieldNames = new Dictionary<GameObject, string>();
 
 	public static void Main(string[] args)
 	{
@@ -33,6 +34,7 @@ public static class Stage
 		SceneManager.pending = null;
 		SceneManager.scenesInBuild = Scenes.build;
 		script = Scenes.Make(scene);
+		fieldNames = FieldNames();
 		Console.WriteLine("scene " + scene + " loaded" + (script == null ? ": it has no script here, so it stays empty" : ""));
 		EngineLoop.Begin();
 		Snapshot();
@@ -182,16 +184,29 @@ public static class Stage
 	public static GameObject Find(string path)
 	{
 		string[] parts = path.Split('/');
-		GameObject go = Names().FirstOrDefault(n => n.Value == parts[0]).Key ?? EngineLoop.AllObjects().FirstOrDefault(g => g.name == parts[0]);
+		Match field = Regex.Match(parts[0], @"^(\w+)(\[(\d+)\])?$");
+		object v = script?.GetType().GetField(field.Groups[1].Value)?.GetValue(script);
+		if (v is Array a && field.Groups[3].Success)
+			v = a.GetValue(int.Parse(field.Groups[3].Value));
+		GameObject go = v as GameObject ?? (v as Component)?.gameObject ?? Names().FirstOrDefault(n => n.Value == parts[0]).Key;
 		foreach (string part in parts.Skip(1))
 			go = go?.transform.children.Select(t => t.gameObject).FirstOrDefault(g => g.name == part);
 		return go ?? throw new Exception("no object " + path);
 	}
 
 	/// <summary>
-	/// Each object of the scene with the first field of the script that holds it, or its path.
+	/// Each object of the scene with the first field of the script that held it at the start, or its
+	/// path of names.
 	/// </summary>
 	static Dictionary<GameObject, string> Names()
+	{
+		Dictionary<GameObject, string> names = new Dictionary<GameObject, string>(fieldNames);
+		foreach (GameObject go in EngineLoop.AllObjects().Where(g => !names.ContainsKey(g)))
+			names[go] = go.transform.parent != null ? NameOf(go.transform.parent.gameObject, names) + "/" + go.name : go.name;
+		return names;
+	}
+
+	static Dictionary<GameObject, string> FieldNames()
 	{
 		Dictionary<GameObject, string> names = new Dictionary<GameObject, string>();
 		foreach (FieldInfo f in script?.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public) ?? new FieldInfo[0])
@@ -205,8 +220,6 @@ public static class Stage
 					names[go] = f.Name + (v is Array ? "[" + i + "]" : "");
 			}
 		}
-		foreach (GameObject go in EngineLoop.AllObjects().Where(g => !names.ContainsKey(g)))
-			names[go] = go.transform.parent != null ? NameOf(go.transform.parent.gameObject, names) + "/" + go.name : go.name;
 		return names;
 	}
 

@@ -453,7 +453,7 @@ public class ParkLevelManager : MonoBehaviour {
 							Animator anim = merryGirl.GetComponent<Animator>();
 							anim.enabled = true;
 							anim.speed = 0.5f;
-							anim.Play("cupAniFull");
+							anim.Play("merryAniFull");
 							
 							merrySlider.SetActive(true);
 							isRotateCup = true;
