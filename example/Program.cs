@@ -179,7 +179,7 @@ public static class Stage
 
 	/// <summary>
 	/// An object by the field of the scene's script that holds it (girls[0]), or by a path of names
-	/// from there or from a root (Panel3PropsParent/2).
+	/// from there or from a root (Panel3PropsParent/2), a shown child before a hidden one.
 	/// </summary>
 	public static GameObject Find(string path)
 	{
@@ -190,7 +190,7 @@ public static class Stage
 			v = a.GetValue(int.Parse(field.Groups[3].Value));
 		GameObject go = v as GameObject ?? (v as Component)?.gameObject ?? Names().FirstOrDefault(n => n.Value == parts[0]).Key;
 		foreach (string part in parts.Skip(1))
-			go = go?.transform.children.Select(t => t.gameObject).FirstOrDefault(g => g.name == part);
+			go = go?.transform.children.Select(t => t.gameObject).OrderBy(g => !g.activeSelf).FirstOrDefault(g => g.name == part);
 		return go ?? throw new Exception("no object " + path);
 	}
 

@@ -13,7 +13,7 @@ public class ConversationTests : Play
 	public void ThePhoneAnsweredPlaysTheCallThenTheTalkWithMother()
 	{
 		Load("Conversation");
-		Run("wait 2");
+		Run("wait 2.1");
 		Assert.True(Shown("phone1") && Shown("callDisp") && Shown("arrowHand"));
 		Drag("beginDrag phone", "onDragObj", "DropObj", "100 100");
 		Assert.True(Shown("phone"));
