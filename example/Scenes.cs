@@ -147,6 +147,8 @@ public static class Scenes
 	static MonoBehaviour Shop1()
 	{
 		Shop1Manager m = Script<Shop1Manager>("Btns 4, handItemSp 6, dreamItemSp 5, leverSpr 2");
+		CommonManager.CGControl(m.machineBtn, false);
+		CommonManager.CGControl(m.coneEmpty, false);
 		Hide(m.panel1, m.coneEmpty, m.ice, m.nextBtn, m.arrowHand, m.arrowPoint, m.dream, m.hand2);
 		return m;
 	}
@@ -154,6 +156,10 @@ public static class Scenes
 	static MonoBehaviour Shop2()
 	{
 		Shop2Manager m = Script<Shop2Manager>("Btns 4, coneEmpty 4, ice 4, handItemSp 5, dreamItemSp 4");
+		CommonManager.CGControl(m.machineBtn, false);
+		CommonManager.CGControl(m.coneBtn, false);
+		foreach (GameObject cone in m.coneEmpty)
+			CommonManager.CGControl(cone, false);
 		Hide(m.coneEmpty);
 		Hide(m.ice);
 		Hide(m.panel1, m.nextBtn, m.arrowHand, m.arrowPoint, m.dream, m.hand2);
