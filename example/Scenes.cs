@@ -211,6 +211,8 @@ public static class Scenes
 		m.handAnimPoints[2].position = new Vector3(10, 0, 0);
 		m.handAnimPoints[3].position = new Vector3(20, 0, 0);
 		m.videoAdObj.AddComponent<VideoAdsManager>().levelMngr = m.gameObject;
+		CommonManager.CGControl(m.bucket, false);
+		CommonManager.CGControl(m.bucketSParts[0], false);
 		Hide(m.shellI);
 		Hide(m.shellProps);
 		Hide(m.shells1);
