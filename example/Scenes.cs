@@ -107,7 +107,7 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Three parts of five items each, in pages of "32", "41" and "5" items; item 1 and item 7 are
+	/// Three parts of five items each, in pages of "32", "41" and "23" items; item 1 and item 7 are
 	/// rewards and item 3 is not dragged.
 	/// </summary>
 	static MonoBehaviour Dressup(bool scroll)
@@ -118,7 +118,7 @@ public static class Scenes
 		m.levelMode = "Dress";
 		m.hitValue = 2;
 		m.panel3PropsCount = 5;
-		m.p3Groups = new[] { "32", "41", "5" };
+		m.p3Groups = new[] { "32", "41", "23" };
 		m.propsGaps = new float[] { 10, 10, 10 };
 		m.rewardIds = new[] { 1, 7 };
 		m.nonDragableIds = new[] { 3 };

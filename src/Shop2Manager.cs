@@ -131,6 +131,10 @@ public class Shop2Manager : MonoBehaviour
 		else
 		{
 			dummy.transform.position = Pos;
+			if(curID==4)
+			{
+				coneEmpty [curAskId].GetComponent<CanvasGroup> ().alpha = 1f;
+			}
 		}
 	}
 

@@ -45,7 +45,7 @@ public class DressupTests : Play
 		Dress("Panel3PropsParent/5", "modelParts[1]");
 		Assert.False(Shown("doneBtn"));
 		Run("call ShowPanel3Props 2");
-		Dress("Panel3PropsParent/14", "modelParts[2]");
+		Dress("Panel3PropsParent/10", "modelParts[2]");
 		Assert.True(Shown("doneBtn"));
 		Run("call LevelFinished");
 		Assert.True(Shown("nextBtn[0]") && Shown("particles[2]"));

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -80,6 +81,8 @@ public class ShopTests : Play
 			Assert.True(Shown("coneEmpty[" + wish + "]"));
 			Run("call fillIce", "wait 2");
 			Assert.True(Shown("ice[" + wish + "]") && TakesInput("coneEmpty[" + wish + "]"));
+			Drag("beginDrag 4", "onDrag", "endDrag", "100 100");
+			Assert.Equal(1, Obj("coneEmpty[" + wish + "]").GetComponent<CanvasGroup>().alpha);
 			Drag("beginDrag 4", "onDrag", "endDrag", "girl");
 			Assert.False(TakesInput("coneEmpty[" + wish + "]"));
 			Assert.Equal("dreamItemSp[" + wish + "]", SpriteOf("handItem"));
