@@ -50,6 +50,10 @@ public static class Stage
 		{
 			Do(line.Trim());
 		}
+		catch (IndexOutOfRangeException)
+		{
+			Console.WriteLine("error: missing argument in " + line);
+		}
 		catch (Exception e)
 		{
 			Console.WriteLine("error: " + e.Message);
@@ -187,7 +191,7 @@ public static class Stage
 		Match field = Regex.Match(parts[0], @"^(\w+)(\[(\d+)\])?$");
 		object v = script?.GetType().GetField(field.Groups[1].Value)?.GetValue(script);
 		if (v is Array a && field.Groups[3].Success)
-			v = a.GetValue(int.Parse(field.Groups[3].Value));
+			v = int.Parse(field.Groups[3].Value) < a.Length ? a.GetValue(int.Parse(field.Groups[3].Value)) : null;
 		GameObject go = v as GameObject ?? (v as Component)?.gameObject ?? Names().FirstOrDefault(n => n.Value == parts[0]).Key;
 		foreach (string part in parts.Skip(1))
 			go = go?.transform.children.Select(t => t.gameObject).OrderBy(g => !g.activeSelf).FirstOrDefault(g => g.name == part);
