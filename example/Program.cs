@@ -50,10 +50,6 @@ public static class Stage
 		{
 			Do(line.Trim());
 		}
-		catch (IndexOutOfRangeException)
-		{
-			Console.WriteLine("error: missing argument in " + line);
-		}
 		catch (Exception e)
 		{
 			Console.WriteLine("error: " + e.Message);
@@ -78,6 +74,8 @@ public static class Stage
 		if (words.Length == 0)
 			return;
 		string[] rest = words.Skip(1).ToArray();
+		if (rest.Length == 0)
+			throw new Exception("missing argument in " + line);
 		switch (words[0])
 		{
 			case "call":
