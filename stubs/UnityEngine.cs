@@ -24,15 +24,9 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static void Destroy(Object obj)
+		public static void Destroy(Component c)
 		{
-			if (obj is GameObject go)
-			{
-				go.transform.Siblings.Remove(go.transform);
-				go.transform.parentT = null;
-			}
-			else if (obj is Component c)
-				c.gameObject.components.Remove(c);
+			c.gameObject.components.Remove(c);
 		}
 	}
 
