@@ -24,7 +24,6 @@ public static class Scenes
 			return null;
 		camera = Obj("Main Camera").AddComponent<Camera>();
 		camera.transform.position = new Vector3(0, 0, -100);
-		settings = null;
 		settings = Script<SettingsManager>("particleClips 6");
 		switch (scene)
 		{
