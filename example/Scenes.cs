@@ -202,7 +202,6 @@ public static class Scenes
 		{
 			Obj(n.ToString(), m.shellProps[1]).AddComponent<ObjManager>().myGroup = n;
 			m.shellI[n].name = n.ToString();
-			m.shellI[n].AddComponent<ObjManager>().myGroup = n;
 			ObjManager reward = m.rewardBtns[n].AddComponent<ObjManager>();
 			reward.myID = n;
 			reward.myPart = m.rewardObjs[n];

@@ -301,6 +301,7 @@ public class BathManager : MonoBehaviour
 		if (curItemMngr.myParticle != null)
 			curItemMngr.myParticle.gameObject.SetActive (false);
 
+		dist = Vector3.Distance (model.transform.position, curObj.transform.position);
 		curObj.transform.localPosition = curItemMngr.myStartPos;
 		if (curItemMngr.myID == 0)
 			curObj.transform.rotation = Quaternion.Euler (new Vector3 (0,0,-90));
@@ -309,7 +310,6 @@ public class BathManager : MonoBehaviour
 		{
 			if (curStep == 2)
 			{
-				dist = Vector3.Distance (model.transform.position, curObj.transform.position);
 				print (dist);
 				if (dist < 10f)
 				{

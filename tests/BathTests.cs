@@ -54,6 +54,13 @@ public class BathTests : Play
 		OnlyButton(1);
 		Use(3);
 		Assert.Equal(0, Alpha("soapBubble"));
+		Vector3 start = Obj("objs[1]").transform.position;
+		Run("call ShowObj 1", "call BeginDrag objs[1]", "mouse 300 300", "call Drag", "call EndDrag", "wait 1.5");
+		Assert.DoesNotContain("[sound] dropClip", output.ToString());
+		Assert.Equal(start, Obj("objs[1]").transform.position);
+		Assert.True(Shown("objs[1]"));
+		Assert.False(Shown("shampAnim"));
+		OnlyButton(1);
 		Open(1);
 		Run("call Drag", "call EndDrag");
 		Assert.Contains("[sound] dropClip", output.ToString());

@@ -144,15 +144,19 @@ public class BeachTests : Play
 		Assert.False(Shown("shellProps[1]"));
 		Run("wait 2");
 		Assert.True(Shown("shellProps[1]"));
-		Drag("CastelBeginDreag shellProps[1]/1", "CastelDrag", "JwellEndDrag", "shellProps[0]");
-		Assert.True(Shown("shellProps[3]"));
+		Drag("CastelBeginDreag shellProps[1]/2", "CastelDrag", "JwellEndDrag", "shellProps[0]");
+		Assert.True(Shown("shellProps[4]"));
+		int[] order = { 0, 2, 1 };
 		for (int n = 0; n < 3; n++)
-			Drag("CastelBeginDreag shellI[" + (n == 2 ? 0 : 1) + "]", "CastelDrag", "ShellEndDrag", "shellProps[0]");
-		Assert.Equal("shellSprs[1]", SpriteOf("shells2[1]"));
-		Assert.Equal("shellSprs[0]", SpriteOf("shells1[2]"));
-		Assert.True(Shown("doneBtn1"));
+		{
+			Drag("CastelBeginDreag shellI[" + order[n] + "]", "CastelDrag", "ShellEndDrag", "shellProps[0]");
+			Assert.Equal("shellSprs[" + order[n] + "]", SpriteOf("shells3[" + n + "]"));
+			Assert.True(Shown("shells3[" + n + "]"));
+			Assert.False(Shown("shells1[" + n + "]") || Shown("shells2[" + n + "]"));
+			Assert.Equal(n == 2, Shown("doneBtn1"));
+		}
 		Drag("CastelBeginDreag shellProps[1]/1", "CastelDrag", "JwellEndDrag", "shellProps[0]");
-		Assert.False(Shown("shells2[0]") || Shown("doneBtn1"));
+		Assert.False(Shown("shellProps[4]") || Shown("doneBtn1"));
 		for (int n = 0; n < 3; n++)
 			Drag("CastelBeginDreag shellI[1]", "CastelDrag", "ShellEndDrag", "shellProps[0]");
 		Assert.True(Shown("shells2[2]") && Shown("doneBtn1"));
