@@ -133,7 +133,7 @@ public class BeachTests : Play
 		Run("wait 2");
 		Assert.False(Shown("bucket"));
 		Assert.False(TakesInput("bucketSParts[0]"));
-		Run("wait 2");
+		Run("wait 2.1");
 		Assert.True(TakesInput("bucketSParts[0]"));
 		Drag("BucketBeginDreag bucketSParts[0]", "BucketDrag", "BucketEndDrag", "handAnimPoints[6]");
 		Run("wait 1");

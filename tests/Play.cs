@@ -21,6 +21,7 @@ public abstract class Play : IDisposable
 		CommonManager.beachLevel = 0;
 		CommonManager.isFirst = false;
 		RewardedVideo.hasVideo = true;
+		Time.time = 0;
 		Console.SetOut(output);
 	}
 
