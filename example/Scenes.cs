@@ -52,6 +52,7 @@ public static class Scenes
 	static MonoBehaviour Conversation()
 	{
 		Conversation m = Script<Conversation>("girlSp 2");
+		m.phoneParent.transform.position = new Vector3(0, 3, 0);
 		m.phone.transform.SetParent(m.phoneParent.transform);
 		m.phone.GetComponent<CanvasGroup>().blocksRaycasts = false;
 		Hide(m.phone1, m.callDisp, m.arrowHand, m.conv1Disp, m.conv2Disp, m.conv3Disp, m.secondBaby, m.momChar, m.nextBtn, m.mouth2);
@@ -106,7 +107,7 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Three parts of five items each, in pages of "32", "41" and "23" items; item 1 and item 7 are
+	/// Three parts of five items each, in pages of "32", "41" and "5" items; item 1 and item 7 are
 	/// rewards and item 3 is not dragged.
 	/// </summary>
 	static MonoBehaviour Dressup(bool scroll)
@@ -117,7 +118,7 @@ public static class Scenes
 		m.levelMode = "Dress";
 		m.hitValue = 2;
 		m.panel3PropsCount = 5;
-		m.p3Groups = new[] { "32", "41", "23" };
+		m.p3Groups = new[] { "32", "41", "5" };
 		m.propsGaps = new float[] { 10, 10, 10 };
 		m.rewardIds = new[] { 1, 7 };
 		m.nonDragableIds = new[] { 3 };
@@ -146,6 +147,7 @@ public static class Scenes
 	static MonoBehaviour Shop1()
 	{
 		Shop1Manager m = Script<Shop1Manager>("Btns 4, handItemSp 6, dreamItemSp 5, leverSpr 2");
+		m.dummy.transform.position = new Vector3(5, 0, 0);
 		CommonManager.CGControl(m.machineBtn, false);
 		CommonManager.CGControl(m.coneEmpty, false);
 		Hide(m.panel1, m.coneEmpty, m.ice, m.nextBtn, m.arrowHand, m.arrowPoint, m.dream, m.hand2);

@@ -155,8 +155,8 @@ public class BeachManager : MonoBehaviour {
 		if(shake){
 			tUp += 0.2f;
 			// shake stays true from StartShack until EnableBucket two seconds later. During that
-			// time tUp grows by 0.2 every frame and X swings with a sine of time.
-			bucketSParts[0].transform.localPosition = new Vector3(Mathf.Sin(Time.time*50 + 50), bucketSParts[0].transform.position.y + tUp, bucketSParts[0].transform.position.z);
+			// time X swings with a sine of time while y and z stay in place.
+			bucketSParts[0].transform.localPosition = new Vector3(Mathf.Sin(Time.time*50 + 50), bucketSParts[0].transform.localPosition.y, bucketSParts[0].transform.localPosition.z);
 		}
 	}
 

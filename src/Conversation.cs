@@ -40,7 +40,7 @@ public class Conversation : MonoBehaviour {
 	void Update(){
 		if(isRinging){
 			// While ringing, x follows a fast sine in -1..1 so the phone shakes in place.
-			phone.transform.localPosition = new Vector3(Mathf.Sin(Time.time * 70),phone.transform.position.y,phone.transform.position.z);
+			phone.transform.localPosition = new Vector3(Mathf.Sin(Time.time * 70),phone.transform.localPosition.y,phone.transform.localPosition.z);
 
 		}
 	}

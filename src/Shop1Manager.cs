@@ -103,9 +103,9 @@ public class Shop1Manager : MonoBehaviour
 	{
 		float dist = Vector3.Distance (girl.transform.position,dummy.transform.position);
 		print (dist);
-		// Only drops within 2 world units of the girl count, and a wrong item dropped there is
-		// ignored.
-		if(dist<2)
+		// Only the wished item dropped within 2 world units of the girl counts; any other drop
+		// goes back to its start.
+		if(dist<2 && curID == curAskId)
 		{
 			if(curID == curAskId)
 			{

@@ -128,6 +128,7 @@ public class BeachTests : Play
 		ScoopAll("sandds");
 		Assert.Equal(sand + 1.5f, Y("sandB"), 3);
 		Assert.True(Shown("bucketSParts[0]"));
+		Vector3 part = Obj("bucketSParts[0]").transform.position;
 		Drag("BucketBeginDreag bucket", "BucketDrag", "BucketEndDrag", "bucketSParts[0]");
 		Assert.True(Playing("bucket", "RotateZTo-70") && Playing("bucketSParts[1]", "SandSAnim"));
 		Run("wait 2");
@@ -135,6 +136,8 @@ public class BeachTests : Play
 		Assert.False(TakesInput("bucketSParts[0]"));
 		Run("wait 2.1");
 		Assert.True(TakesInput("bucketSParts[0]"));
+		Assert.Equal(part.y, Y("bucketSParts[0]"));
+		Assert.InRange(Obj("bucketSParts[0]").transform.position.x, part.x - 1, part.x + 1);
 		Drag("BucketBeginDreag bucketSParts[0]", "BucketDrag", "BucketEndDrag", "handAnimPoints[6]");
 		Run("wait 1");
 		Assert.True(Shown("panel2S"));

@@ -13,8 +13,11 @@ public class ConversationTests : Play
 	public void ThePhoneAnsweredPlaysTheCallThenTheTalkWithMother()
 	{
 		Load("Conversation");
+		Vector3 start = Obj("phone").transform.position;
 		Run("wait 2.1");
 		Assert.True(Shown("phone1") && Shown("callDisp") && Shown("arrowHand"));
+		Assert.Equal(start.y, Obj("phone").transform.position.y);
+		Assert.InRange(Obj("phone").transform.position.x, start.x - 1, start.x + 1);
 		Drag("beginDrag phone", "onDragObj", "DropObj", "100 100");
 		Assert.True(Shown("phone"));
 		Assert.True(Vector3.Distance(Obj("phone").transform.position, Obj("girlChar").transform.position) < 2);

@@ -45,6 +45,8 @@ public class DressupTests : Play
 		Dress("Panel3PropsParent/5", "modelParts[1]");
 		Assert.False(Shown("doneBtn"));
 		Run("call ShowPanel3Props 2");
+		Assert.True(Shown("Panel3PropsParent/14"));
+		Assert.False(Shown("p3BtnDown") || Shown("p3BtnUp"));
 		Dress("Panel3PropsParent/10", "modelParts[2]");
 		Assert.True(Shown("doneBtn"));
 		Run("call LevelFinished");

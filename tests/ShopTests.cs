@@ -28,12 +28,14 @@ public class ShopTests : Play
 	{
 		Load("Shop1");
 		Run("wait 1.1");
+		Vector3 start = Obj("dummy").transform.position;
 		List<int> wishes = new List<int>();
 		for (int n = 0; n < 3; n++)
 		{
 			int wish = Wish();
 			wishes.Add(wish);
 			Drag("beginDrag " + (wish + 1) % 4, "onDrag", "endDrag", "girl");
+			Assert.Equal(start, Obj("dummy").transform.position);
 			Drag("beginDrag " + wish, "onDrag", "endDrag", "100 100");
 			Assert.True(Shown("dream"));
 			if (wish == 4)
