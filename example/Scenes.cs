@@ -128,7 +128,7 @@ public static class Scenes
 		m.panel2Content.transform.SetParent(m.panel2S.transform);
 		m.panel2G1.transform.SetParent(m.panel2.transform);
 		m.panel2G2.transform.SetParent(m.panel2.transform);
-		for (int n = 0; n < 5; n++)
+		for (int n = 0; n < m.panel3PropsCount; n++)
 		{
 			Obj(n.ToString(), m.Panel3PropsParent).AddComponent<ObjManager>();
 			Obj(n.ToString(), m.panel3Content.gameObject).AddComponent<ObjManager>();
