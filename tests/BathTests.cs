@@ -30,7 +30,7 @@ public class BathTests : Play
 		for (int b = 0; b < 5; b++)
 		{
 			Assert.Equal(b == n, TakesInput("btns[" + b + "]"));
-			Assert.Equal(b == n ? Color.white : new Color(0.5f, 0.5f, 0.5f, 1), Obj("btns[" + b + "]").GetComponent<Image>().color);
+			Assert.Equal(b == n ? Color.white : Script<BathManager>().btnClr, Obj("btns[" + b + "]").GetComponent<Image>().color);
 		}
 	}
 

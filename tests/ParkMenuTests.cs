@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class ParkMenuTests : Play
@@ -44,7 +45,7 @@ public class ParkMenuTests : Play
 		Run("call VideoAdsManager.ShowRewardedAd");
 		Assert.False(Shown("rewardBtns[1]"));
 		Assert.True(TakesInput("rewardObjs[1]"));
-		Assert.True(Obj("particles[0]").GetComponent<UnityEngine.ParticleSystem>().isPlaying);
+		Assert.True(Obj("particles[0]").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal(Obj("rewardObjs[1]").transform.position, Obj("particles[0]").transform.position);
 		Assert.Contains("[sound] revealClip", output.ToString());
 		Load("ParkMenu");

@@ -81,7 +81,7 @@ public abstract class Play : IDisposable
 		return Obj(name).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
 	}
 
-	protected T Script<T>() where T : MonoBehaviour
+	protected static T Script<T>() where T : MonoBehaviour
 	{
 		return (T)Stage.script;
 	}
